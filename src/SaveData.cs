@@ -5,11 +5,29 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email;
+using LumiSoft.Net.Mime;
 
 namespace KPSTConverter
 {
     public partial class SaveData : Form
     {
+		// The open store, the folder that initFolder last reached, and the store's display name.
+		PersonalStorage ALDvliyV4u;
+		FolderInfo NFGvIR44ct;
+		string StJvFrTBDR;
+
+		public SaveData()
+		{
+			InitializeComponent();
+		}
+
+		private void saveButton_Click(object sender, EventArgs e)
+		{
+			StJvFrTBDR = storeNameTextBox.Text;
+			CreatePST(pstPathTextBox.Text, StJvFrTBDR);
+			ReleaseStore();
+		}
+
 		/// <summary>
 		/// A null text is reported as length 0, because the exception is caught.
 		/// </summary>
