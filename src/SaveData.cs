@@ -558,10 +558,9 @@ namespace KPSTConverter
 			// default.
 			StreamReader streamReader = new StreamReader(path, System.Text.Encoding.UTF8, true);
 			int num = 0;
-			while (true)
+			while (!streamReader.EndOfStream)
 			{
-				// Each character is read before EndOfStream is checked, so Read is always called
-				// at least once.
+				// EndOfStream is checked before each character is read, so an empty file gives "".
 				char c = (char)streamReader.Read();
 				// NUL characters are dropped; every other character is kept in order.
 				if (Convert.ToInt32(c) != 0)
@@ -569,10 +568,6 @@ namespace KPSTConverter
 					text += c;
 				}
 				num++;
-				if (streamReader.EndOfStream)
-				{
-					break;
-				}
 			}
 			streamReader.Close();
 			streamReader.Dispose();
