@@ -74,7 +74,6 @@ namespace LumiSoft.Net.Mime
 
 		public string DataText
 		{
-			get { return System.Text.Encoding.UTF8.GetString(data); }
 			set { data = System.Text.Encoding.UTF8.GetBytes(value); }
 		}
 
@@ -123,10 +122,10 @@ namespace LumiSoft.Net.Mime
 		public void ToFile(string path)
 		{
 			MimeKit.MimeMessage message = new MimeKit.MimeMessage();
-			foreach (var list in new[] { Tuple.Create(MainEntity.From, message.From), Tuple.Create(MainEntity.To, message.To), Tuple.Create(MainEntity.Cc, message.Cc), Tuple.Create(MainEntity.Bcc, message.Bcc) })
-			{
-				list.Item2.AddRange((list.Item1 ?? new AddressList()).Select(a => a.Address));
-			}
+			CopyAddresses(MainEntity.From, message.From);
+			CopyAddresses(MainEntity.To, message.To);
+			CopyAddresses(MainEntity.Cc, message.Cc);
+			CopyAddresses(MainEntity.Bcc, message.Bcc);
 			// An unset date writes no Date header.
 			message.Headers.Remove(MimeKit.HeaderId.Date);
 			if (MainEntity.Date != DateTime.MinValue)
@@ -136,6 +135,15 @@ namespace LumiSoft.Net.Mime
 			message.Subject = MainEntity.Subject ?? "";
 			message.Body = MainEntity.ToMimeKit();
 			message.WriteTo(path);
+		}
+
+		// A list that CreateMimeFile never set writes no address.
+		static void CopyAddresses(AddressList list, MimeKit.InternetAddressList header)
+		{
+			if (list != null)
+			{
+				header.AddRange(list.Select(a => a.Address));
+			}
 		}
 	}
 }
