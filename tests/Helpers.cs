@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using b5QTE1fsxBsMZH7r5a;
-using KPSTConverter;
 using Xunit;
 
 // Windows Forms wants its forms on one thread at a time.
