@@ -134,10 +134,6 @@ namespace KPSTConverter
 			{
 				PSTStoreName = StJvFrTBDR;
 			}
-			else
-			{
-				PSTStoreName = StJvFrTBDR;
-			}
 			// A new store is created in Unicode format only when the file is absent; otherwise the
 			// existing file is opened and added to.
 			if (!File.Exists(Path))

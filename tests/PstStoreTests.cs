@@ -35,6 +35,26 @@ namespace KPSTConverter.Tests
 		}
 
 		[Fact]
+		public void CreatePSTTakesTheDisplayNameOnlyWhenTheBoxIsChecked()
+		{
+			string given = TempFile("given.pst"), shown = TempFile("shown.pst");
+			using (SaveData form = new SaveData())
+			{
+				form.Show();
+				Field<TextBox>(form, "pstPathTextBox").Text = TempFile("display.pst");
+				Field<TextBox>(form, "storeNameTextBox").Text = "Display";
+				Field<Button>(form, "saveButton").PerformClick();
+				form.CreatePST(given, "Given");
+				form.ReleaseStore();
+				Field<CheckBox>(form, "HNUNL3Y7QE").Checked = true;
+				form.CreatePST(shown, "Given");
+				form.ReleaseStore();
+			}
+			Assert.Equal("Given", File.ReadLines(given).First());
+			Assert.Equal("Display", File.ReadLines(shown).First());
+		}
+
+		[Fact]
 		public void SaveAgainOpensTheStoreWithoutDoublingFolders()
 		{
 			string path = TempFile("again.pst");
@@ -53,7 +73,7 @@ namespace KPSTConverter.Tests
 		{
 			string path = TempFile("addfolder.pst");
 			SaveData form = new SaveData();
-			form.CreatePST(path, "");
+			form.CreatePST(path, "Mail");
 			// Each alias spelling and the type it is folded into.
 			int[,] aliases = { { 10350, 8504 }, { 8890, 8504 }, { 10376, 10396 }, { 8986, 10396 }, { 8754, 8766 }, { 8974, 8766 }, { 8572, 8586 }, { 10448, 8586 }, { 10460, 8432 }, { 8872, 8432 } };
 			// With no type, the first missing segment's name gives it.
@@ -91,7 +111,7 @@ namespace KPSTConverter.Tests
 		{
 			string path = TempFile("initfolder.pst");
 			SaveData form = new SaveData();
-			form.CreatePST(path, "");
+			form.CreatePST(path, "Mail");
 			string deepest = H(8360) + Sep + "x" + Sep + "y";
 			Assert.Equal(deepest, form.initFolder(deepest));
 			Assert.Equal(deepest, form.initFolder(deepest));
