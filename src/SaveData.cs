@@ -285,7 +285,7 @@ namespace KPSTConverter
 				mainEntity.To = new AddressList();
 				// Every recipient list is handled the same way, each in its own try block, so a
 				// bad entry ends that list without affecting the others.
-				toList.Trim();
+				toList = toList.Trim();
 				if (toList != "")
 				{
 					try
@@ -340,7 +340,7 @@ namespace KPSTConverter
 					try
 					{
 						mainEntity.From = new AddressList();
-						fromList.Trim();
+						fromList = fromList.Trim();
 						string[] senders = Regex.Split(fromList, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(30618));
 						foreach (string sender in senders)
 						{
@@ -385,7 +385,7 @@ namespace KPSTConverter
 					try
 					{
 						mainEntity.Cc = new AddressList();
-						ccList.Trim();
+						ccList = ccList.Trim();
 						string[] recipients = Regex.Split(ccList, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(30618));
 						foreach (string recipient in recipients)
 						{
@@ -430,7 +430,7 @@ namespace KPSTConverter
 					try
 					{
 						mainEntity.Bcc = new AddressList();
-						bccList.Trim();
+						bccList = bccList.Trim();
 						string[] recipients = Regex.Split(bccList, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(30618));
 						foreach (string recipient in recipients)
 						{
@@ -513,6 +513,8 @@ namespace KPSTConverter
 				}
 				catch
 				{
+					// An attachment that can't be read fails the whole message.
+					throw;
 				}
 				try
 				{
@@ -537,12 +539,13 @@ namespace KPSTConverter
 				catch
 				{
 				}
-				// Any exception thrown earlier in the outer try skips this write, and filePath is
-				// still returned, so the return value does not show whether the file was written.
+				// Any exception thrown earlier in the outer try skips this write, and "" is returned
+				// in place of filePath.
 				mime.ToFile(filePath);
 			}
 			catch
 			{
+				return "";
 			}
 			return filePath;
 		}

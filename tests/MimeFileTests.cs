@@ -25,10 +25,11 @@ namespace KPSTConverter.Tests
 			File.WriteAllText(first, "first");
 			File.WriteAllBytes(second, new byte[] { 0, 1, 2, 255 });
 
-			MimeMessage message = Write("whole.eml", "Hello", H(30862), first + H(7908) + second, "Ann" + H(874) + "ann@x.org",
-				"to@x.org" + H(30618) + "Bob" + H(874) + "bob@x.org", "cc@x.org" + H(874) + "cc@x.org", "bcc@x.org", "2024-05-06 07:08:09", "Subject");
+			// Each list is trimmed before it is split.
+			MimeMessage message = Write("whole.eml", "Hello", H(30862), first + H(7908) + second, " ann@x.org" + H(874) + "ann@x.org",
+				" to@x.org" + H(874) + "to@x.org" + H(30618) + "Bob" + H(874) + "bob@x.org", " cc@x.org" + H(874) + "cc@x.org", " bcc@x.org" + H(874) + "bcc@x.org", "2024-05-06 07:08:09", "Subject");
 
-			Assert.Equal("\"Ann\" <ann@x.org>", message.From.ToString());
+			Assert.Equal("ann@x.org", message.From.ToString());
 			Assert.Equal("to@x.org, \"Bob\" <bob@x.org>", message.To.ToString());
 			Assert.Equal("cc@x.org", message.Cc.ToString());
 			Assert.Equal("bcc@x.org", message.Bcc.ToString());
@@ -46,8 +47,14 @@ namespace KPSTConverter.Tests
 		}
 
 		[Fact]
-		public void CreateMimeFileEndsABadListAndSkipsABadDate()
+		public void CreateMimeFileEndsABadListSkipsABadDateAndReportsAFailedWrite()
 		{
+			// A missing attachment or folder writes no file and returns "".
+			string missing = TempFile("missing.eml");
+			Assert.Equal("", (string)Call(new SaveData(), "CreateMimeFile", missing, "", "Hi", H(30862), TempFile("absent.txt"), "", "to@x.org", "", "", "", null));
+			Assert.False(File.Exists(missing));
+			Assert.Equal("", (string)Call(new SaveData(), "CreateMimeFile", Path.Combine(TempFile("nofolder"), "x.eml"), "", "Hi", H(30862), "", "", "to@x.org", "", "", "", null));
+
 			MimeMessage message = Write("errors.eml", "<p>Hi</p>", H(30850), "", "",
 				"to@x.org" + H(30618) + "not an address" + H(30618) + "later@x.org", "cc@x.org", "", "not a date", null);
 
