@@ -67,9 +67,12 @@ namespace KPSTConverter
 			try
 			{
 				// FileMode.Create replaces any existing file of that name.
-				fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
-				fileStream.Write(_ByteArray, 0, _ByteArray.Length);
-				fileStream.Close();
+				// The stream is closed even when the write fails.
+				using (fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+				{
+					fileStream.Write(_ByteArray, 0, _ByteArray.Length);
+					fileStream.Close();
+				}
 				result = true;
 			}
 			catch (Exception ex)
@@ -115,6 +118,8 @@ namespace KPSTConverter
 						}
 						catch
 						{
+							// A segment that can't be reached or made ends the path there.
+							break;
 						}
 					}
 				}
@@ -268,6 +273,8 @@ namespace KPSTConverter
 					}
 					catch
 					{
+						// A segment that can't be reached or made ends the path there.
+						break;
 					}
 				}
 			}
@@ -557,19 +564,26 @@ namespace KPSTConverter
 			// default.
 			StreamReader streamReader = new StreamReader(path, System.Text.Encoding.UTF8, true);
 			int num = 0;
-			while (!streamReader.EndOfStream)
+			// The reader is closed even when a read fails.
+			try
 			{
-				// EndOfStream is checked before each character is read, so an empty file gives "".
-				char c = (char)streamReader.Read();
-				// NUL characters are dropped; every other character is kept in order.
-				if (Convert.ToInt32(c) != 0)
+				while (!streamReader.EndOfStream)
 				{
-					text += c;
+					// EndOfStream is checked before each character is read, so an empty file gives "".
+					char c = (char)streamReader.Read();
+					// NUL characters are dropped; every other character is kept in order.
+					if (Convert.ToInt32(c) != 0)
+					{
+						text += c;
+					}
+					num++;
 				}
-				num++;
 			}
-			streamReader.Close();
-			streamReader.Dispose();
+			finally
+			{
+				streamReader.Close();
+				streamReader.Dispose();
+			}
 			return text;
 		}
     }
