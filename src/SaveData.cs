@@ -1,6 +1,5 @@
 using Aspose.Email.Storage.Pst;
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -87,31 +86,27 @@ namespace KPSTConverter
 		{
 			try
 			{
-				string[] array = FolderPath.Split(new char[]
-				{
-					Path.DirectorySeparatorChar
-				});
+				string[] folderNames = FolderPath.Split(Path.DirectorySeparatorChar);
 				FolderInfo folderInfo = ALDvliyV4u.RootFolder;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < folderNames.Length; i++)
 				{
-					string folderName = array[i];
-					if (!(ALDvliyV4u == null))
+					string folderName = folderNames[i];
+					if (ALDvliyV4u != null)
 					{
 						try
 						{
-							IEnumerable<FolderInfo> enumerable = folderInfo.EnumerateFolders();
-							bool flag = false;
-							foreach (FolderInfo current in enumerable)
+							bool found = false;
+							foreach (FolderInfo current in folderInfo.EnumerateFolders())
 							{
 								if (current.DisplayName == folderName)
 								{
-									flag = true;
+									found = true;
 									folderInfo = current;
 								}
 							}
 							// Only missing segments are created, so a repeated call with the same
 							// path reuses the existing folders instead of adding duplicates.
-							if (!flag)
+							if (!found)
 							{
 								folderInfo = folderInfo.AddSubFolder(folderName);
 							}
@@ -185,10 +180,7 @@ namespace KPSTConverter
 				
 		public string AddFolder(string folderPath, string FolderType)
 		{
-			string[] array = folderPath.Split(new char[]
-			{
-				Path.DirectorySeparatorChar
-			});
+			string[] folderNames = folderPath.Split(Path.DirectorySeparatorChar);
 			// Each branch folds two accepted spellings into one type name; a value that matches no
 			// branch is passed through unchanged.
 			if (FolderType == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10350) || FolderType == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8890))
@@ -212,54 +204,52 @@ namespace KPSTConverter
 				FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8432);
 			}
 			FolderInfo folderInfo = ALDvliyV4u.RootFolder;
-			string[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < folderNames.Length; i++)
 			{
-				string text = array2[i];
-				if (!(ALDvliyV4u == null))
+				string folderName = folderNames[i];
+				if (ALDvliyV4u != null)
 				{
 					try
 					{
-						IEnumerable<FolderInfo> enumerable = folderInfo.EnumerateFolders();
-						bool flag = false;
-						foreach (FolderInfo current in enumerable)
+						bool found = false;
+						foreach (FolderInfo current in folderInfo.EnumerateFolders())
 						{
-							if (current.DisplayName == text)
+							if (current.DisplayName == folderName)
 							{
-								flag = true;
+								found = true;
 								folderInfo = current;
 							}
 						}
 						// Segments that already exist keep their own type; FolderType only applies
 						// to folders created here.
-						if (!flag)
+						if (!found)
 						{
 							// FolderType is filled in only once, from the first missing segment,
 							// and that type is then used for every deeper segment created in this
 							// same call.
 							if (FolderType == "")
 							{
-								if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8360))
+								if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8360))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10310);
 								}
-								else if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8412))
+								else if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8412))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8432);
 								}
-								else if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8484))
+								else if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8484))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8504);
 								}
-								else if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8650))
+								else if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8650))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10396);
 								}
-								else if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8572))
+								else if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8572))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8586);
 								}
-								else if (text == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10478))
+								else if (folderName == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10478))
 								{
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(8766);
 								}
@@ -268,7 +258,7 @@ namespace KPSTConverter
 									FolderType = b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(10310);
 								}
 							}
-							folderInfo = folderInfo.AddSubFolder(text, FolderType);
+							folderInfo = folderInfo.AddSubFolder(folderName, FolderType);
 						}
 					}
 					catch
