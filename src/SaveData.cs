@@ -293,10 +293,9 @@ namespace KPSTConverter
 							if (recipient != "")
 							{
 								string[] parts = Regex.Split(recipient, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(874));
-								int count = 0;
+								int count = parts.Length;
 								string name = "";
 								string address = "";
-								count = parts.Length;
 								// A single part means the entry has no separator, and the whole
 								// entry becomes the address.
 								if (count == 1)
@@ -311,8 +310,7 @@ namespace KPSTConverter
 									{
 										name = parts[0];
 										address = parts[1];
-										string cleaned = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
-										address = cleaned;
+										address = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
 									}
 									// When the display name equals the address, the one-argument
 									// form avoids writing the same text twice.
@@ -344,8 +342,7 @@ namespace KPSTConverter
 							if (sender != "")
 							{
 								string[] parts = Regex.Split(sender, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(874));
-								int count = 0;
-								count = parts.Length;
+								int count = parts.Length;
 								if (count == 1)
 								{
 									mainEntity.From.Add(new MailboxAddress(sender));
@@ -358,8 +355,7 @@ namespace KPSTConverter
 									{
 										name = parts[0];
 										address = parts[1];
-										string cleaned = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
-										address = cleaned;
+										address = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
 									}
 									if (name == address)
 									{
@@ -389,8 +385,7 @@ namespace KPSTConverter
 							if (recipient != "")
 							{
 								string[] parts = Regex.Split(recipient, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(874));
-								int count = 0;
-								count = parts.Length;
+								int count = parts.Length;
 								if (count == 1)
 								{
 									mainEntity.Cc.Add(new MailboxAddress(recipient));
@@ -403,8 +398,7 @@ namespace KPSTConverter
 									{
 										name = parts[0];
 										address = parts[1];
-										string cleaned = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
-										address = cleaned;
+										address = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
 									}
 									if (name == address)
 									{
@@ -434,8 +428,7 @@ namespace KPSTConverter
 							if (recipient != "")
 							{
 								string[] parts = Regex.Split(recipient, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(874));
-								int count = 0;
-								count = parts.Length;
+								int count = parts.Length;
 								if (count == 1)
 								{
 									mainEntity.Bcc.Add(new MailboxAddress(recipient));
@@ -448,8 +441,7 @@ namespace KPSTConverter
 									{
 										name = parts[0];
 										address = parts[1];
-										string cleaned = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
-										address = cleaned;
+										address = address.Replace(b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(900), b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(16));
 									}
 									if (name == address)
 									{
