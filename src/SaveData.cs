@@ -274,7 +274,7 @@ namespace KPSTConverter
 		
 		private string CreateMimeFile(string filePath, string reserved, string body, string bodyFormat, string attachments, string fromList, string toList, string ccList, string bccList, string date, string subject)
 		{
-			string result = "";
+			string attachmentName = "";
 			try
 			{
 				Mime mime = new Mime();
@@ -487,15 +487,13 @@ namespace KPSTConverter
 						{
 							if (attachmentPath != "")
 							{
-								// result ends up holding the last attachment's file name, but the
-								// method returns filePath.
-								result = Path.GetFileName(attachmentPath);
-								MimeEntity mimeEntity = mainEntity.ChildEntities.Add();
-								mimeEntity.ContentType = MediaType_enum.Application_octet_stream;
-								mimeEntity.ContentDisposition = ContentDisposition_enum.Attachment;
-								mimeEntity.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-								mimeEntity.ContentDisposition_FileName = result;
-                                mimeEntity.DataFromFile(attachmentPath);
+								attachmentName = Path.GetFileName(attachmentPath);
+								MimeEntity attachmentEntity = mainEntity.ChildEntities.Add();
+								attachmentEntity.ContentType = MediaType_enum.Application_octet_stream;
+								attachmentEntity.ContentDisposition = ContentDisposition_enum.Attachment;
+								attachmentEntity.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+								attachmentEntity.ContentDisposition_FileName = attachmentName;
+								attachmentEntity.DataFromFile(attachmentPath);
 							}
 						}
 					}
@@ -507,22 +505,22 @@ namespace KPSTConverter
 				}
 				try
 				{
-					MimeEntity mimeEntity2 = mainEntity.ChildEntities.Add();
+					MimeEntity bodyEntity = mainEntity.ChildEntities.Add();
 					// A bodyFormat matching neither value still adds a child part, with no type or
 					// text set.
 					if (bodyFormat == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(30862))
 					{
-						mimeEntity2.ContentType = MediaType_enum.Text_plain;
-						mimeEntity2.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-						mimeEntity2.ContentDisposition = ContentDisposition_enum.Inline;
-						mimeEntity2.DataText = body;
+						bodyEntity.ContentType = MediaType_enum.Text_plain;
+						bodyEntity.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+						bodyEntity.ContentDisposition = ContentDisposition_enum.Inline;
+						bodyEntity.DataText = body;
 					}
 					else if (bodyFormat == b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(30850))
 					{
-						mimeEntity2.ContentType = MediaType_enum.Text_html;
-						mimeEntity2.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
-						mimeEntity2.ContentDisposition = ContentDisposition_enum.Inline;
-						mimeEntity2.DataText = body;
+						bodyEntity.ContentType = MediaType_enum.Text_html;
+						bodyEntity.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
+						bodyEntity.ContentDisposition = ContentDisposition_enum.Inline;
+						bodyEntity.DataText = body;
 					}
 				}
 				catch
