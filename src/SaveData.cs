@@ -61,16 +61,14 @@ namespace KPSTConverter
 		
 		public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
 		{
-			FileStream fileStream;
 			bool result;
 			try
 			{
 				// FileMode.Create replaces any existing file of that name.
 				// The stream is closed even when the write fails.
-				using (fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+				using (FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
 				{
 					fileStream.Write(_ByteArray, 0, _ByteArray.Length);
-					fileStream.Close();
 				}
 				result = true;
 			}
@@ -543,7 +541,6 @@ namespace KPSTConverter
 			// With the last argument true, a byte order mark in the file overrides the UTF-8
 			// default.
 			StreamReader streamReader = new StreamReader(path, System.Text.Encoding.UTF8, true);
-			int num = 0;
 			// The reader is closed even when a read fails.
 			try
 			{
@@ -552,11 +549,10 @@ namespace KPSTConverter
 					// EndOfStream is checked before each character is read, so an empty file gives "".
 					char c = (char)streamReader.Read();
 					// NUL characters are dropped; every other character is kept in order.
-					if (Convert.ToInt32(c) != 0)
+					if (c != '\0')
 					{
 						text += c;
 					}
-					num++;
 				}
 			}
 			finally
