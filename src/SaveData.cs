@@ -32,15 +32,15 @@ namespace KPSTConverter
 		/// </summary>
 		int GetTextLength(string text)
 		{
-			int i = 0;
+			int length = 0;
 			try
 			{
-				i = text.Length;
+				length = text.Length;
 			}
 			catch
 			{
 			}
-			return i;
+			return length;
 		}
 		
 		string RemoveSpecialCharacters(string text)
