@@ -473,33 +473,26 @@ namespace KPSTConverter
 				{
 					mainEntity.Subject = subject;
 				}
-				try
+				// Attachments are added before the body part, so the body ends up as the last
+				// child of the multipart message.
+				// An attachment that can't be read fails the whole message, and nothing is written.
+				mainEntity.ContentType = MediaType_enum.Multipart_mixed;
+				if (attachments != "")
 				{
-					// Attachments are added before the body part, so the body ends up as the last
-					// child of the multipart message.
-					mainEntity.ContentType = MediaType_enum.Multipart_mixed;
-					if (attachments != "")
+					string[] attachmentPaths = Regex.Split(attachments, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(7908));
+					foreach (string attachmentPath in attachmentPaths)
 					{
-						string[] attachmentPaths = Regex.Split(attachments, b5QTE1fsxBsMZH7r5a.jcb9prKQcG6ML63nqj.XKPIAQKTRX(7908));
-						foreach (string attachmentPath in attachmentPaths)
+						if (attachmentPath != "")
 						{
-							if (attachmentPath != "")
-							{
-								attachmentName = Path.GetFileName(attachmentPath);
-								MimeEntity attachmentEntity = mainEntity.ChildEntities.Add();
-								attachmentEntity.ContentType = MediaType_enum.Application_octet_stream;
-								attachmentEntity.ContentDisposition = ContentDisposition_enum.Attachment;
-								attachmentEntity.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-								attachmentEntity.ContentDisposition_FileName = attachmentName;
-								attachmentEntity.DataFromFile(attachmentPath);
-							}
+							attachmentName = Path.GetFileName(attachmentPath);
+							MimeEntity attachmentEntity = mainEntity.ChildEntities.Add();
+							attachmentEntity.ContentType = MediaType_enum.Application_octet_stream;
+							attachmentEntity.ContentDisposition = ContentDisposition_enum.Attachment;
+							attachmentEntity.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+							attachmentEntity.ContentDisposition_FileName = attachmentName;
+							attachmentEntity.DataFromFile(attachmentPath);
 						}
 					}
-				}
-				catch
-				{
-					// An attachment that can't be read fails the whole message.
-					throw;
 				}
 				try
 				{
